@@ -1,8 +1,6 @@
-   using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using System.Xml.Linq;
 /// <summary>
 /// Walks posMove toward the last waypoint, flipping the Spine skeleton when a leg turns left or
 /// right. It applies pushback, slow, stun and burn, pays out on death and costs a life on reaching
@@ -76,7 +74,7 @@ public class Enemy : MonoBehaviour
     {
        // Stats for ID are loaded before the hard-mode scaling and before healthMax is taken, so
        // the bar starts full at the scaled value. posMove needs at least two waypoints here.
-       CSVReader.getMonter(ID.ToString(),this);
+       CSVReader.getMonter(ID,this);
        if (posMove[0].position.x > posMove[1].position.x)
         {
             isRight = false;
@@ -103,7 +101,7 @@ public class Enemy : MonoBehaviour
             // With hp 50 of 200, x is 0.75, so the left three quarters of the bar are clipped
             // away.
             health.ClipRect = new Rect(1 - (mHp / healthMax), 0, 1, 1);
-            if (Vector3.Distance(transform.position, posMove[i].position) < 0.001f && i < posMove.ToArray().Length - 1)
+            if (Vector3.Distance(transform.position, posMove[i].position) < 0.001f && i < posMove.Count - 1)
             {
                 i++;
                 // Facing changes only when a leg moves more than 10 units sideways, so
@@ -127,7 +125,7 @@ public class Enemy : MonoBehaviour
                 manager.health--;
                 manager.Damage();
             }
-            else if(manager.map.Type == "1" && Vector3.Distance(transform.position, posMove[posMove.ToArray().Length - 1].position) < 0.001f )
+            else if(manager.map.Type == "1" && Vector3.Distance(transform.position, posMove[posMove.Count - 1].position) < 0.001f )
             {
                 // On type "1" maps the path loops back to the first waypoint instead of costing a
                 // life.
@@ -170,8 +168,8 @@ public class Enemy : MonoBehaviour
                 // The payout is mushroom truncated, so 2.9 pays 2.
                 GamePlayManager.golds += (int)mushroom;
                 GamePlayManager.arrEnemies.Remove(gameObject);
-                GameObject gold= (GameObject)Instantiate(GoldInceament, transform.position, transform.rotation);
-                gold.GetComponent<GoldIncreament>().gold = (int)mushroom;
+                GameObject goldPopup= (GameObject)Instantiate(GoldInceament, transform.position, transform.rotation);
+                goldPopup.GetComponent<GoldIncreament>().gold = (int)mushroom;
                 Destroy(gameObject);
               
             }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using System.Linq;
 /// <summary>
 /// A marker that moves along one path at a fixed speed. SinhQuai spawns the enemy that matches
 /// action, hands it the same path and ID, then destroys the marker.
@@ -148,7 +147,7 @@ public class EnemyEffectAppear : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         // The index stops at the last waypoint, so the marker then stays there.
-        if (Vector3.Distance(transform.position, posMove[i].position) < 0.001f && i < posMove.ToArray().Length - 1)
+        if (Vector3.Distance(transform.position, posMove[i].position) < 0.001f && i < posMove.Count - 1)
         {
             i++;
             if (posMove[i].position.x - posMove[i - 1].position.x > 10)
