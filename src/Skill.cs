@@ -52,20 +52,20 @@ public class Skill : MonoBehaviour {
 				transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 				// Records each target once so a chain never returns to an enemy it already passed
 				// through.
-				bool isHaveTarget = true;
+				bool isNewTarget = true;
 				foreach(GameObject _gb in arrTarget){
 					if(_gb == target){
-						isHaveTarget = false;
+						isNewTarget = false;
 					}
 				}
-				if(isHaveTarget){
+				if(isNewTarget){
 					arrTarget.Add(target);
 				}
 			}else if(target!=null){
 				if (target.GetComponent<Enemy> () != null) {
 					// Damage is mDamage / 1.3 only while both unlock levels are below 11,
 					// otherwise mDamage / 2; 100 damage gives about 77 or 50.
-					if((int)SelectMapController.levelUnlock < 11 && (int)SelectMapController.levelUnlockHard < 11){
+					if(SelectMapController.levelUnlock < 11 && SelectMapController.levelUnlockHard < 11){
 						target.GetComponent<Enemy> ().hp -= mDamage/1.3f;
 					}else{
 						target.GetComponent<Enemy> ().hp -= mDamage/2;
@@ -80,13 +80,13 @@ public class Skill : MonoBehaviour {
 				foreach (GameObject _gb in GamePlayManager.arrEnemies) {
 
 					if (_gb != null && Vector3.Distance (_gb.transform.position, this.gameObject.transform.position) < 200 && target != null && target != _gb) {
-						bool isSame = true;
+						bool isNewTarget = true;
 						foreach (GameObject _g in arrTarget) {
 							if (_g == _gb) {
-								isSame = false;
+								isNewTarget = false;
 							}
 						}
-						if (isSame) {
+						if (isNewTarget) {
 							target = _gb;
 							indexMulti--;
 							break;
@@ -102,13 +102,13 @@ public class Skill : MonoBehaviour {
 				foreach (GameObject _gb in GamePlayManager.arrEnemies) {
 
 					if (_gb != null && Vector3.Distance (_gb.transform.position, this.gameObject.transform.position) < 200 && target != null && target != _gb) {
-						bool isSame = true;
+						bool isNewTarget = true;
 						foreach (GameObject _g in arrTarget) {
 							if (_g == _gb) {
-								isSame = false;
+								isNewTarget = false;
 							}
 						}
-						if (isSame) {
+						if (isNewTarget) {
 							target = _gb;
 							indexMulti--;
 							break;
@@ -136,7 +136,7 @@ public class Skill : MonoBehaviour {
 						}
 					}
 					if (target.CompareTag ("Enemy")) {
-						if((int)SelectMapController.levelUnlock < 11 && (int)SelectMapController.levelUnlockHard < 11){
+						if(SelectMapController.levelUnlock < 11 && SelectMapController.levelUnlockHard < 11){
 							target.GetComponent<Enemy> ().hp -= mDamage/1.3f;
 						}else{
 							target.GetComponent<Enemy> ().hp -= mDamage/2;
@@ -159,10 +159,10 @@ public class Skill : MonoBehaviour {
 						}
 
 						if (hasBurning) {
-							GameObject _fre = (GameObject)Instantiate (_burning, target.transform.position, _burning.transform.rotation);
-							_fre.transform.parent = target.transform;
+							GameObject _burn = (GameObject)Instantiate (_burning, target.transform.position, _burning.transform.rotation);
+							_burn.transform.parent = target.transform;
 							target.GetComponent<Enemy> ().BurnEnemy (2.0f);
-							Destroy (_fre,3);
+							Destroy (_burn,3);
 						}
 
 						if (hasBack) {
@@ -171,10 +171,10 @@ public class Skill : MonoBehaviour {
 						if (hasStun) {
 							// The stun marker is placed 60 units above the enemy and lasts as long
 							// as the 1-second stun.
-							GameObject _burn = (GameObject)Instantiate (stunOb, new Vector3 (target.transform.position.x, target.transform.position.y + 60, target.transform.position.z), stunOb.transform.rotation);
-							_burn.transform.parent = target.transform;
+							GameObject _stun = (GameObject)Instantiate (stunOb, new Vector3 (target.transform.position.x, target.transform.position.y + 60, target.transform.position.z), stunOb.transform.rotation);
+							_stun.transform.parent = target.transform;
 							target.GetComponent<Enemy> ().StunEnemy (1f);
-							Destroy (_burn, 1);
+							Destroy (_stun, 1);
 						}
 						if (hasDestroy) {
 							Destroy (this.gameObject);
@@ -192,7 +192,7 @@ public class Skill : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D (Collider2D collider){
 		if (collider.CompareTag ("Enemy")) {
-			if((int)SelectMapController.levelUnlock < 11 && (int)SelectMapController.levelUnlockHard < 11){
+			if(SelectMapController.levelUnlock < 11 && SelectMapController.levelUnlockHard < 11){
 				collider.GetComponent<Enemy> ().hp -= mDamage/1.3f;
 			}else{
 				collider.GetComponent<Enemy> ().hp -= mDamage/2;
@@ -213,10 +213,10 @@ public class Skill : MonoBehaviour {
 				collider.GetComponent<Enemy> ().backEnemy (0.3f);
 			}
 			if (hasStun) {
-				GameObject _burn = (GameObject)Instantiate (stunOb, new Vector3(collider.transform.position.x,collider.transform.position.y + 60,collider.transform.position.z), stunOb.transform.rotation);
-				_burn.transform.parent = collider.transform;
+				GameObject _stun = (GameObject)Instantiate (stunOb, new Vector3(collider.transform.position.x,collider.transform.position.y + 60,collider.transform.position.z), stunOb.transform.rotation);
+				_stun.transform.parent = collider.transform;
 				collider.GetComponent<Enemy> ().StunEnemy (1f);
-				Destroy (_burn, 1);
+				Destroy (_stun, 1);
 			}
 			// Destroy is deferred to the end of the frame, so the burn effect below still applies
 			// after this call.
@@ -224,10 +224,10 @@ public class Skill : MonoBehaviour {
 				Destroy (this.gameObject);
 			}
 			if (hasBurning) {
-				GameObject _fre = (GameObject)Instantiate (_burning, collider.gameObject.transform.position, _burning.transform.rotation);
-				_fre.transform.parent = collider.gameObject.transform;
+				GameObject _burn = (GameObject)Instantiate (_burning, collider.gameObject.transform.position, _burning.transform.rotation);
+				_burn.transform.parent = collider.gameObject.transform;
 				collider.gameObject.GetComponent<Enemy> ().BurnEnemy (2.0f);
-				Destroy (_fre,3);
+				Destroy (_burn,3);
 			}
 		}
 		if (collider.CompareTag ("Props")) {
