@@ -102,8 +102,8 @@ public class UpgradeManager : MonoBehaviour {
 	void Update () {
 		// Reapplied every frame, so the literal store prices in the table are always replaced by
 		// ShopController's strings. UpgradeTower still routes on whether the entry contains "$".
-		arrPriceHeroes[7][0] =ShopController.buy_linaPR+"";
-		arrPriceHeroes[5][0] = ShopController.buy_winPR+"";
+		arrPriceHeroes[7][0] =ShopController.buy_linaPR;
+		arrPriceHeroes[5][0] = ShopController.buy_winPR;
 		
 		// Refreshed every frame so spending here or in the shop shows without an explicit refresh.
 		txtTotalGold.text = SaveLocalGame._goldGame+"";
@@ -130,29 +130,29 @@ public class UpgradeManager : MonoBehaviour {
 		// Stats come from the row's first ID; the other two IDs are not read here.
 		CSVReader.getHero(arrHeroesID[type][0],localTower);
 
-		// temp is level minus one, so level 1 shows the base stats. Example: atkPower 100,
+		// levelIndex is level minus one, so level 1 shows the base stats. Example: atkPower 100,
 		// AtkPerLevel 12.4, level 3 gives current 100+25=125 and next 100+37=137.
-		int temp = SaveLocalGame.arrTowerLevel[type]-1;
+		int levelIndex = SaveLocalGame.arrTowerLevel[type]-1;
 		// Level 0 means the hero is not owned: current shows zeros and the upgrade column shows
 		// the base stats.
-		if(temp == -1)
+		if(levelIndex == -1)
 		{
-			txtCurent[0].text = 0+"";
-			txtCurent[1].text = 0+"";
-			txtCurent[2].text = 0+"";
-			txtUpgrade[0].text = localTower.atkPower+Mathf.RoundToInt((temp+1)*localTower.AtkPerLevel) + "";
-			txtUpgrade[1].text = localTower.normalAtk+Mathf.RoundToInt((temp+1)*localTower.SkillPerLevel) + "";
-			txtUpgrade[2].text = localTower.atkRange+Mathf.RoundToInt((temp+1)*localTower.RangePerLevel) + "";
+			txtCurent[0].text = "0";
+			txtCurent[1].text = "0";
+			txtCurent[2].text = "0";
+			txtUpgrade[0].text = localTower.atkPower+Mathf.RoundToInt((levelIndex+1)*localTower.AtkPerLevel) + "";
+			txtUpgrade[1].text = localTower.normalAtk+Mathf.RoundToInt((levelIndex+1)*localTower.SkillPerLevel) + "";
+			txtUpgrade[2].text = localTower.atkRange+Mathf.RoundToInt((levelIndex+1)*localTower.RangePerLevel) + "";
 		}else
 		{
-			txtCurent[0].text = localTower.atkPower+Mathf.RoundToInt(temp*localTower.AtkPerLevel) + "";
-			txtCurent[1].text = localTower.normalAtk+Mathf.RoundToInt(temp*localTower.SkillPerLevel) + "";
-			txtCurent[2].text = localTower.atkRange+Mathf.RoundToInt(temp*localTower.RangePerLevel) + "";
+			txtCurent[0].text = localTower.atkPower+Mathf.RoundToInt(levelIndex*localTower.AtkPerLevel) + "";
+			txtCurent[1].text = localTower.normalAtk+Mathf.RoundToInt(levelIndex*localTower.SkillPerLevel) + "";
+			txtCurent[2].text = localTower.atkRange+Mathf.RoundToInt(levelIndex*localTower.RangePerLevel) + "";
 			
 			
-			txtUpgrade[0].text = localTower.atkPower+Mathf.RoundToInt((temp+1)*localTower.AtkPerLevel) + "";
-			txtUpgrade[1].text = localTower.normalAtk+Mathf.RoundToInt((temp+1)*localTower.SkillPerLevel) + "";
-			txtUpgrade[2].text = localTower.atkRange+Mathf.RoundToInt((temp+1)*localTower.RangePerLevel) + "";
+			txtUpgrade[0].text = localTower.atkPower+Mathf.RoundToInt((levelIndex+1)*localTower.AtkPerLevel) + "";
+			txtUpgrade[1].text = localTower.normalAtk+Mathf.RoundToInt((levelIndex+1)*localTower.SkillPerLevel) + "";
+			txtUpgrade[2].text = localTower.atkRange+Mathf.RoundToInt((levelIndex+1)*localTower.RangePerLevel) + "";
 		}
 
 		// Level 6 is the top level, where the max-upgrade button is hidden.
@@ -166,7 +166,7 @@ public class UpgradeManager : MonoBehaviour {
 		
 		
 		// Indexed by level, so at level 6 this shows the "max" label rather than a price.
-		txtPrice.text = arrPriceHeroes[type][temp+1];
+		txtPrice.text = arrPriceHeroes[type][levelIndex+1];
 
 
 		
@@ -182,12 +182,12 @@ public class UpgradeManager : MonoBehaviour {
 			case 7:  txtPriceMoney.text = ShopController.max_slaPR; break;
 		}
 		
-		if(!arrPriceHeroes[type][temp+1].ToString().Contains("$"))
+		if(!arrPriceHeroes[type][levelIndex+1].Contains("$"))
 		{
 			// Same threshold as UpgradeTower: small numbers are gem prices, large ones gold.
 			if(SaveLocalGame.arrTowerLevel[typeLocal] < 6)
 			{
-				if(int.Parse(arrPriceHeroes[type][temp+1])<1000)
+				if(int.Parse(arrPriceHeroes[type][levelIndex+1])<1000)
 				{
 					iconPrice.SetSprite("UI_Common__hunshi");
 				}else
@@ -203,7 +203,7 @@ public class UpgradeManager : MonoBehaviour {
 		
 		// Level n lights the first n stars.
 		for (int i = 0; i < arrStars.Length; i++) {
-			if(i < temp+1)
+			if(i < levelIndex+1)
 			{
 				arrStars[i].SetActive(true);
 			}else
