@@ -212,8 +212,8 @@ static class Program {
 		scale.SetFrame(0, 0, 1, 1);
 		scale.SetFrame(1, 1, 2, 3);
 		AttachmentTimeline attachment = new AttachmentTimeline(2);
-		attachment.setFrame(0, 0, "open");
-		attachment.setFrame(1, 0.5f, "closed");
+		attachment.SetFrame(0, 0, "open");
+		attachment.SetFrame(1, 0.5f, "closed");
 		float last = 0;
 		foreach (float time in new[] { 0.25f, 0.5f, 1.5f, 0.1f }) {
 			foreach (Timeline timeline in new Timeline[] { rotate, scale, attachment }) timeline.Apply(skeleton, last, time, new List<Spine.Event>(), 1);

@@ -20,8 +20,8 @@ public class SpineTests {
 		scale.SetFrame(0, 0, 1, 1);
 		scale.SetFrame(1, 1, 2, 4);
 		AttachmentTimeline attachment = new AttachmentTimeline(2);
-		attachment.setFrame(0, 0, "open");
-		attachment.setFrame(1, 0.5f, "closed");
+		attachment.SetFrame(0, 0, "open");
+		attachment.SetFrame(1, 0.5f, "closed");
 		Timeline[] timelines = { rotate, scale, attachment };
 		foreach (Timeline timeline in timelines) timeline.Apply(skeleton, 0, 0.25f, null, 1);
 		Assert.Equal(new[] { 22.5f, 1.25f, 1.75f }, Pose(skeleton));
@@ -51,7 +51,7 @@ public class SpineTests {
 		ScaleTimeline scale = new ScaleTimeline(1);
 		scale.SetFrame(0, 1, 2, 2);
 		AttachmentTimeline attachment = new AttachmentTimeline(1);
-		attachment.setFrame(0, 1, "open");
+		attachment.SetFrame(0, 1, "open");
 		foreach (Timeline timeline in new Timeline[] { rotate, scale, attachment }) timeline.Apply(skeleton, 0.2f, 0.5f, null, 1);
 		Assert.Equal(new[] { 0f, 1, 1 }, Pose(skeleton));
 		Assert.Null(skeleton.slots[0].Attachment);
@@ -76,8 +76,8 @@ public class SpineTests {
 		Skeleton skeleton = Skeleton();
 		skeleton.slots[0].Attachment = skeleton.GetAttachment(0, "open");
 		AttachmentTimeline attachment = new AttachmentTimeline(2);
-		attachment.setFrame(0, 0.2f, "open");
-		attachment.setFrame(1, 0.8f, "closed");
+		attachment.SetFrame(0, 0.2f, "open");
+		attachment.SetFrame(1, 0.8f, "closed");
 		attachment.Apply(skeleton, lastTime, 0.1f, null, 1);
 		Assert.Equal(shown, skeleton.slots[0].Attachment.Name);
 	}
